@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GameplayController : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class MainMenu : MonoBehaviour
+{
+    void Start()
+    {
+        Invoke("NextScene", 2f );
+       
+    }
+    private void NextScene()
+    {
+        if (PlayerPrefs.GetInt("level1", 1) > SceneManager.sceneCountInBuildSettings - 1)
+        {
+            SceneManager.LoadScene(Random.Range(1, SceneManager.sceneCountInBuildSettings-1));
+            Constant.instance.changeState(1);
+        }
+        else
+        {
+            SceneManager.LoadScene(PlayerPrefs.GetInt("level1", 1));
+            Constant.instance.changeState(1);
+        }
+       
+    }
+    public void PrivacyPolicy()
+    {
+        Application.OpenURL("https://privacy.example/privacy-policy.html");
+    }
+}

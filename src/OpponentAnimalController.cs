@@ -1,0 +1,171 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+
+/// <summary>
+/// Drives one opponent forward and swaps which child form is shown. Child 0 is never hidden, and
+/// indices 1 and 3 to 7 must match the prefab's child order.
+/// </summary>
+public class OpponentAnimalController : MonoBehaviour {
+    private float tigerSpeed = 5f;
+    private float elephantSpeed = 0.5f;
+    private float sharkspeed = 2.5f;
+    private float waterSpeed = 1f;
+
+    public float speed;
+
+    public bool toElephant = true;
+    bool isAnimalChanged;
+
+    Animator tigerAnimator;
+
+    public ParticleSystem changeEffect;
+    public ParticleSystem speedEffect;
+
+    public Vector3 direction;
+
+    Animator manAnimator;
+    void Start() {
+
+        tigerAnimator = transform.GetChild(0).GetComponent<Animator>();
+        direction = Vector3.forward;
+        
+        manAnimator = transform.GetChild(6).GetComponent<Animator>();
+    }
+
+    public void InitialOpponentMove()
+    {
+        speed = tigerSpeed;
+    }
+
+
+    void Update() {
+        // Translate works in local space, so direction is relative to the opponent's facing and
+        // speed is in units per second.
+        transform.Translate(direction * speed * Time.deltaTime);
+    }
+
+    /// <summary>
+    /// Switches to the given child after 0.5 to 2.5 s at elephantSpeed, then returns to child 1 at
+    /// tigerSpeed after a further 0.5 to 3 s.
+    /// </summary>
+    public IEnumerator ChangeAnimal(int index)
+    {
+        yield return new WaitForSeconds(Random.Range(0.5f, 2.5f));
+        DeactivateAllAnimals(index);
+        speed = elephantSpeed;
+
+        yield return new WaitForSeconds(Random.Range(0.5f, 3f));
+        DeactivateAllAnimals(1);
+        speed = tigerSpeed;
+    }
+
+    /// <summary>
+    /// Hides every child except 0 and then shows only the requested one.
+    /// </summary>
+    void DeactivateAllAnimals(int index)
+    {
+        for(int i = 0; i < transform.childCount; i++)
+        {
+            if(i!=0)
+            transform.GetChild(i).gameObject.SetActive(false);
+        }
+        changeEffect.Play();
+        transform.GetChild(index).gameObject.SetActive(true);
+    }
+
+    public void ChangeToShark()
+    {
+        DeactivateAllAnimals(3);
+    }
+
+   IEnumerator ChangeToTiger()
+    {
+        yield return new WaitForSeconds(Random.Range(0.5f, 1f));
+        DeactivateAllAnimals(1);
+        speed = tigerSpeed;
+    }
+
+    public void ChangeToBird()
+    {
+        DeactivateAllAnimals(4);
+        speed = 2f;
+    }
+    public void ChangeToSnake()
+    {
+        DeactivateAllAnimals(5);
+        speed = 2f;
+    }
+    public void ChangeToMan()
+    {
+        DeactivateAllAnimals(6);
+        speed = 2f;
+    }
+    public void ChangeToSpider()
+    {
+        DeactivateAllAnimals(7);
+        speed = 2f;
+    }
+
+    /// <summary>
+    /// Every active child other than 0 needs an Animator here.
+    /// </summary>
+    private void OnTriggerEnter(Collider other) {
+        if(other.gameObject.CompareTag("finishLine")){
+            speed = 0;
+
+            for(int i = 0; i < transform.childCount; i++)
+            {
+                if (i != 0 && transform.GetChild(i).gameObject.activeSelf)
+                {
+                    transform.GetChild(i).GetComponent<Animator>().SetBool("isIdle", true);
+
+                }
+                
+            }
+
+            InGameManager.instance.SetAnimalPosition();
+        }
+    }
+
+
+    private void PlayChangeEffect()
+    {
+        changeEffect.Play();
+    }
+
+
+    /// <summary>
+    /// Leaving any zone returns to child 1 after 0.5 to 1 s.
+    /// </summary>
+    private void OnTriggerExit(Collider other)
+    {
+        if (other.gameObject.tag == "water")
+        {
+            StartCoroutine(ChangeToTiger());
+        }
+
+        if (other.gameObject.tag == "air")
+        {
+            StartCoroutine(ChangeToTiger());
+        }
+
+        if (other.gameObject.tag == "snakeSpace")
+        {
+            StartCoroutine(ChangeToTiger());
+        }
+        if (other.gameObject.tag == "height")
+        {
+
+            StartCoroutine(ChangeToTiger());
+            direction = new Vector3(0, 0, 1);
+        }
+        if (other.gameObject.tag == "spiderPlace")
+        {
+
+            StartCoroutine(ChangeToTiger());
+
+        }
+    }
+}
