@@ -1,5 +1,4 @@
 using UnityEngine.SceneManagement;
-using UnityEngine.SocialPlatforms.Impl;
 using UnityEngine;
 using UnityEngine.UI;
 
