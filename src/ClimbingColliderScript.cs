@@ -64,6 +64,7 @@ public class ClimbingColliderScript : MonoBehaviour
                 other.GetComponent<Animator>().SetBool("climb", false);
 
                 animalsController.direction = Vector3.forward;
+                animalsController.inCollider = false;
             }
             if (other.transform.parent.GetComponent<OpponentAnimalController>())
             {
