@@ -14,6 +14,6 @@ public class AdManager : MonoBehaviour
 
     public void ShowAd(string placement)
     {
-        Console.WriteLine("ad: asked for" + (placement == "" ? "" : " " + placement) + ", none shown");
+        Console.WriteLine("ad: asked for, none shown");
     }
 }

@@ -196,7 +196,7 @@ namespace UnityEngine
         public Vector2 sizeDelta;
     }
 
-    public enum DepthTextureMode { None, Depth, DepthNormals }
+    public enum DepthTextureMode { None, Depth }
 
     public class Camera : Behaviour
     {
