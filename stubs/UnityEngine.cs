@@ -320,19 +320,22 @@ namespace UnityEngine
             Call("Update");
             foreach (var r in routines.ToArray())
                 if (!r.owner.running) routines.Remove(r);
-                else if (Time.time + 1e-4f >= r.until) Advance(r);
+                else if (Due(r.until)) Advance(r);
             DG.Tweening.Tween.StepAll();
             foreach (var body in Live<Rigidbody>()) body.transform.position += body.velocity * step;
             Call("LateUpdate");
             Call("FixedUpdate");
             Triggers();
-            foreach (var d in doomed.Where(d => d.at <= Time.time + 1e-4f).ToArray())
+            foreach (var d in doomed.Where(d => Due(d.at)).ToArray())
             {
                 doomed.Remove(d);
                 Kill(d.target);
             }
             if (SceneManager.pending >= 0) Load();
         }
+
+        /// <summary>Whether a time has come, allowing for the rounding of the summed frame steps.</summary>
+        static bool Due(float at) => Time.time + 1e-4f >= at;
 
         static List<T> Live<T>() where T : Component =>
             objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
