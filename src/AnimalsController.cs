@@ -118,6 +118,7 @@ public class AnimalsController : MonoBehaviour
                 break;
             case "shark":
                 ActivateAnimal(2);                
+                speed = sharkspeed;
                 break;
             case "bird":
                 ActivateAnimal(3);
