@@ -26,7 +26,7 @@ public class LevelManager : MonoBehaviour
         SoundManager.instance.bgAudioSource.enabled = false;
         if (PlayerPrefs.GetInt("level1", 1)>= SceneManager.sceneCountInBuildSettings - 1)
         {
-            SceneManager.LoadScene(Random.Range(1, SceneManager.sceneCountInBuildSettings-1));
+            SceneManager.LoadScene(Random.Range(1, SceneManager.sceneCountInBuildSettings));
 
             PlayerPrefs.SetInt("level1", PlayerPrefs.GetInt("level1", 1) + 1);
             Constant.instance.changeState(1);
@@ -69,7 +69,7 @@ public class LevelManager : MonoBehaviour
         SoundManager.instance.bgAudioSource.enabled = false;
         if (PlayerPrefs.GetInt("level1", 1) >= SceneManager.sceneCountInBuildSettings - 1)
         {
-            SceneManager.LoadScene(Random.Range(1, SceneManager.sceneCountInBuildSettings - 1));
+            SceneManager.LoadScene(Random.Range(1, SceneManager.sceneCountInBuildSettings));
 
             PlayerPrefs.SetInt("level1", PlayerPrefs.GetInt("level1", 1) + 1);
             Constant.instance.changeState(0);

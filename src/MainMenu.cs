@@ -12,7 +12,7 @@ public class MainMenu : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("level1", 1) > SceneManager.sceneCountInBuildSettings - 1)
         {
-            SceneManager.LoadScene(Random.Range(1, SceneManager.sceneCountInBuildSettings-1));
+            SceneManager.LoadScene(Random.Range(1, SceneManager.sceneCountInBuildSettings));
             Constant.instance.changeState(1);
         }
         else
