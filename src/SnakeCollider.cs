@@ -22,9 +22,9 @@ public class SnakeCollider : MonoBehaviour
                 other.transform.parent.GetComponent<AnimalsController>().speed = 0;
 
                 UIManager.instance.animalButtons.SetActive(false);
-                // The player sinks towards the parent's y minus 10 over 3 s, and the fail screen
+                // The player's form sinks 10 below where it stands over 3 s, and the fail screen
                 // follows 1 s later.
-                other.transform.DOLocalMoveY(other.transform.parent.transform.position.y - 10, 3f);
+                other.transform.DOLocalMoveY(other.transform.localPosition.y - 10, 3f);
                 FindObjectOfType<CameraFollow>().followAnimal = false;
                 StartCoroutine(LevelFailed());
            } 

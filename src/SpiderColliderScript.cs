@@ -23,7 +23,7 @@ public class SpiderColliderScript : MonoBehaviour
                 other.transform.parent.GetComponent<AnimalsController>().speed = 0;
 
                 UIManager.instance.animalButtons.SetActive(false);
-                other.transform.DOLocalMoveY(other.transform.parent.transform.position.y - 10, 3f);
+                other.transform.DOLocalMoveY(other.transform.localPosition.y - 10, 3f);
                 FindObjectOfType<CameraFollow>().followAnimal = false;
                 StartCoroutine(LevelFailed());
             }
