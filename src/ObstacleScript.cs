@@ -56,27 +56,27 @@ public class ObstacleScript : MonoBehaviour
         for (int i = 0; i < transform.childCount; i++)
         {
             transform.GetChild(i).GetComponent<Rigidbody>().AddForce(new Vector3(0, 1f, 1f) * 3f, ForceMode.Impulse);
+        }
 
-            if (this.gameObject.name.Contains("TRUNK"))
-            {
-                PlaySound(SoundManager.instance.wood);
-            }
-            else if (this.gameObject.name.Contains("ROCK"))
-            {
-                PlaySound(SoundManager.instance.stone);
-            }
-            else if (this.gameObject.name.Contains("CART"))
-            {
-                PlaySound(SoundManager.instance.cart);
-            }
-            else if (this.gameObject.name.Contains("DRUM"))
-            {
-                PlaySound(SoundManager.instance.drum);
-            }
-            else if (this.gameObject.name.Contains("Road"))
-            {
-                PlaySound(SoundManager.instance.drum);
-            }
+        if (this.gameObject.name.Contains("TRUNK"))
+        {
+            PlaySound(SoundManager.instance.wood);
+        }
+        else if (this.gameObject.name.Contains("ROCK"))
+        {
+            PlaySound(SoundManager.instance.stone);
+        }
+        else if (this.gameObject.name.Contains("CART"))
+        {
+            PlaySound(SoundManager.instance.cart);
+        }
+        else if (this.gameObject.name.Contains("DRUM"))
+        {
+            PlaySound(SoundManager.instance.drum);
+        }
+        else if (this.gameObject.name.Contains("Road"))
+        {
+            PlaySound(SoundManager.instance.drum);
         }
 
         yield return new WaitForSeconds(0.1f);
