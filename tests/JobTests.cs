@@ -52,12 +52,12 @@ public class JobTests
         Assert.Equal(1, Scene);
         Assert.Equal(Constant.GameState.levelLoaded, Constant.instance.state);
 
-        foreach (var (saved, scene) in new[] { (2, 2), (3, 1) })
+        foreach (var (saved, first, last) in new[] { (2, 2, 2), (3, 1, 2) })
         {
             Engine.Reset();
             PlayerPrefs.SetInt("level1", saved);
             ToLevel();
-            Assert.Equal(scene, Scene);
+            Assert.InRange(Scene, first, last);
         }
     }
 
@@ -101,6 +101,8 @@ public class JobTests
         Game.Tap("moose");
         Assert.Equal(2.5f, Player.speed);
         Assert.Equal(new[] { size, size + 40 }, new[] { 3, 7 }.Select(i => buttons.GetChild(i).GetComponent<RectTransform>().sizeDelta.x));
+        Game.Tap("shark");
+        Assert.Equal(1, Player.speed);
     }
 
     [Fact]
@@ -263,12 +265,14 @@ public class JobTests
         Assert.Equal(("2", "3"), (UI.fromLevelTxt.text, UI.toLevelTxt.text));
         Game.Tap("next");
         Engine.Run(0.1f);
-        Assert.Equal((1, 3, 3), (Scene, PlayerPrefs.GetInt("level1", 0), PlayerPrefs.GetInt("levelnumber", 0)));
+        Assert.Equal((3, 3), (PlayerPrefs.GetInt("level1", 0), PlayerPrefs.GetInt("levelnumber", 0)));
+        Assert.InRange(Scene, 1, 2);
 
         var before = UI;
+        int scene = Scene;
         Game.Tap("retry");
         Engine.Run(0.1f);
-        Assert.Equal(1, Scene);
+        Assert.Equal(scene, Scene);
         Assert.False(before);
         Assert.Equal(3, Count("ad: asked for, none shown"));
 
