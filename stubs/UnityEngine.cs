@@ -311,7 +311,7 @@ namespace UnityEngine
         static void Frame()
         {
             frame++;
-            foreach (var b in Live<MonoBehaviour>())
+            foreach (var b in Object.FindObjectsOfType<MonoBehaviour>())
                 if (!b.started && b.running)
                 {
                     b.started = true;
@@ -322,7 +322,7 @@ namespace UnityEngine
                 if (!r.owner.running) routines.Remove(r);
                 else if (Due(r.until)) Advance(r);
             DG.Tweening.Tween.StepAll();
-            foreach (var body in Live<Rigidbody>()) body.transform.position += body.velocity * step;
+            foreach (var body in Object.FindObjectsOfType<Rigidbody>()) body.transform.position += body.velocity * step;
             Call("LateUpdate");
             Call("FixedUpdate");
             Triggers();
@@ -337,12 +337,9 @@ namespace UnityEngine
         /// <summary>Whether a time has come, allowing for the rounding of the summed frame steps.</summary>
         static bool Due(float at) => Time.time + 1e-4f >= at;
 
-        static List<T> Live<T>() where T : Component =>
-            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
-
         static void Call(string method)
         {
-            foreach (var b in Live<MonoBehaviour>())
+            foreach (var b in Object.FindObjectsOfType<MonoBehaviour>())
                 if (b.started && b.running) b.Send(method);
         }
 
@@ -368,7 +365,7 @@ namespace UnityEngine
 
         static void Triggers()
         {
-            var boxes = Live<BoxCollider>().Where(b => b.enabled).ToList();
+            var boxes = Object.FindObjectsOfType<BoxCollider>().Where(b => b.enabled).ToList();
             var now = new HashSet<(BoxCollider, BoxCollider)>();
             for (int i = 0; i < boxes.Count; i++)
                 for (int j = i + 1; j < boxes.Count; j++)
