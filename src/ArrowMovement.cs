@@ -11,6 +11,6 @@ public class ArrowMovement : MonoBehaviour
 
     void Update()
     {
-        transform.Translate(new Vector3(0, 1, 0) * moveSpeed * Time.deltaTime, Space.Self);
+        transform.Translate(Vector3.up * moveSpeed * Time.deltaTime, Space.Self);
     }
 }

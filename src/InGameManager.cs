@@ -21,7 +21,7 @@ public class InGameManager : MonoBehaviour
     public void OnstartButtonPress()
     {
         StartGame();
-        Constant.instance.changeState(2);
+        Constant.instance.changeState(Constant.GameState.playing);
     }
 
     public void StartGame()

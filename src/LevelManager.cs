@@ -18,7 +18,7 @@ public class LevelManager : MonoBehaviour
     {
         SoundManager.instance.bgAudioSource.enabled = false;
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
-        Constant.instance.changeState(1);AdManager.instance.ShowAd("");
+        Constant.instance.changeState(Constant.GameState.levelLoaded);AdManager.instance.ShowAd("");
     }
 
     public void NextLevel()
@@ -29,14 +29,14 @@ public class LevelManager : MonoBehaviour
             SceneManager.LoadScene(Random.Range(1, SceneManager.sceneCountInBuildSettings));
 
             PlayerPrefs.SetInt("level1", PlayerPrefs.GetInt("level1", 1) + 1);
-            Constant.instance.changeState(1);
+            Constant.instance.changeState(Constant.GameState.levelLoaded);
 
         }
         else
         {
             SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);
             PlayerPrefs.SetInt("level1", PlayerPrefs.GetInt("level1", 1) + 1);
-            Constant.instance.changeState(1);
+            Constant.instance.changeState(Constant.GameState.levelLoaded);
         }
         PlayerPrefs.SetInt("levelnumber", PlayerPrefs.GetInt("levelnumber", 1) + 1);
 
@@ -72,14 +72,14 @@ public class LevelManager : MonoBehaviour
             SceneManager.LoadScene(Random.Range(1, SceneManager.sceneCountInBuildSettings));
 
             PlayerPrefs.SetInt("level1", PlayerPrefs.GetInt("level1", 1) + 1);
-            Constant.instance.changeState(0);
+            Constant.instance.changeState(Constant.GameState.levelSkipped);
 
         }
         else
         {
             SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);
             PlayerPrefs.SetInt("level1", PlayerPrefs.GetInt("level1", 1) + 1);
-            Constant.instance.changeState(0);
+            Constant.instance.changeState(Constant.GameState.levelSkipped);
         }
         PlayerPrefs.SetInt("levelnumber", PlayerPrefs.GetInt("levelnumber", 1) + 1);
     }

@@ -13,12 +13,12 @@ public class MainMenu : MonoBehaviour
         if (PlayerPrefs.GetInt("level1", 1) > SceneManager.sceneCountInBuildSettings - 1)
         {
             SceneManager.LoadScene(Random.Range(1, SceneManager.sceneCountInBuildSettings));
-            Constant.instance.changeState(1);
+            Constant.instance.changeState(Constant.GameState.levelLoaded);
         }
         else
         {
             SceneManager.LoadScene(PlayerPrefs.GetInt("level1", 1));
-            Constant.instance.changeState(1);
+            Constant.instance.changeState(Constant.GameState.levelLoaded);
         }
        
     }

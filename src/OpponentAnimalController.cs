@@ -159,7 +159,7 @@ public class OpponentAnimalController : MonoBehaviour {
         {
 
             StartCoroutine(ChangeToTiger());
-            direction = new Vector3(0, 0, 1);
+            direction = Vector3.forward;
         }
         if (other.gameObject.tag == "spiderPlace")
         {

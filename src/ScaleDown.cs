@@ -8,6 +8,6 @@ public class ScaleDown : MonoBehaviour
     /// </summary>
     void Start()
     {
-        transform.DOScale(new Vector3(0, 0, 0), 1f);
+        transform.DOScale(Vector3.zero, 1f);
     }
 }

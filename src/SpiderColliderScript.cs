@@ -49,7 +49,7 @@ public class SpiderColliderScript : MonoBehaviour
     {
         if (other.gameObject.tag == "spider")
         {
-            other.transform.DOLocalRotate(new Vector3(0, 0, 0), 0.5f);
+            other.transform.DOLocalRotate(Vector3.zero, 0.5f);
         }
     }
 
