@@ -199,5 +199,5 @@ public class AnimalsController : MonoBehaviour
             PlaySound(SoundManager.instance.lose);
         }
     }
-    void PlaySound(AudioClip clip)     { SoundManager.instance.PlayClip(clip); }
+    void PlaySound(AudioClip clip) { SoundManager.instance.PlayClip(clip); }
 }

@@ -29,7 +29,6 @@ public class InGameManager : MonoBehaviour
         UIManager.instance.StartGameUIHandle();
         AnimalsController.instance.InitialAnimalMove();
         
-        GameObject[] opponents = GameObject.FindGameObjectsWithTag("opponentParent");
         foreach(var item in FindObjectsOfType<OpponentAnimalController>())
         {
             item.InitialOpponentMove();

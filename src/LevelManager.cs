@@ -18,7 +18,8 @@ public class LevelManager : MonoBehaviour
     {
         SoundManager.instance.bgAudioSource.enabled = false;
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
-        Constant.instance.changeState(Constant.GameState.levelLoaded);AdManager.instance.ShowAd("");
+        Constant.instance.changeState(Constant.GameState.levelLoaded);
+        AdManager.instance.ShowAd("");
     }
 
     public void NextLevel()

@@ -82,7 +82,7 @@ public class ObstacleScript : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         for (int i = 0; i < transform.childCount; i++)
         {
-            transform.GetChild(i).transform.DOScale(Vector3.zero, 2);
+            transform.GetChild(i).DOScale(Vector3.zero, 2);
         }
     }
     void PlaySound(AudioClip clip) { SoundManager.instance.PlayClip(clip); }

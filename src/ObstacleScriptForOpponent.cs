@@ -38,7 +38,7 @@ public class ObstacleScriptForOpponent : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         for (int i = 0; i < transform.childCount; i++)
         {
-            transform.GetChild(i).transform.DOScale(Vector3.zero, 2);
+            transform.GetChild(i).DOScale(Vector3.zero, 2);
         }
     }
 
