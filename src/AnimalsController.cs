@@ -54,7 +54,7 @@ public class AnimalsController : MonoBehaviour
         transform.position = new Vector3(transform.position.x, Mathf.Clamp(transform.position.y, 0, 5.2f), transform.position.z);
     }
 
-    float tigerSpeed = 6f, elephantSpeed = 0.5f, sharkspeed = 1f;
+    float tigerSpeed = 6f, elephantSpeed = 0.5f, sharkSpeed = 1f;
 
     public void ChangeAnimal(string animalName)
     {
@@ -118,7 +118,7 @@ public class AnimalsController : MonoBehaviour
                 break;
             case "shark":
                 ActivateAnimal(2);                
-                speed = sharkspeed;
+                speed = sharkSpeed;
                 break;
             case "bird":
                 ActivateAnimal(3);

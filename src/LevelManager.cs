@@ -46,11 +46,11 @@ public class LevelManager : MonoBehaviour
 
     public void OnSkipButtonPress ()
     {
-        int x = PlayerPrefs.GetInt("skincount", 0);
-        if (x > 0)
+        int skinCount = PlayerPrefs.GetInt("skincount", 0);
+        if (skinCount > 0)
         {
-            x--;
-            PlayerPrefs.SetInt("skincount", x);
+            skinCount--;
+            PlayerPrefs.SetInt("skincount", skinCount);
             SkipLevel();
         }
     }

@@ -10,7 +10,7 @@ using UnityEngine;
 public class OpponentAnimalController : MonoBehaviour {
     private float tigerSpeed = 5f;
     private float elephantSpeed = 0.5f;
-    private float sharkspeed = 2.5f;
+    private float sharkSpeed = 2.5f;
     private float waterSpeed = 1f;
 
     public float speed;
@@ -53,18 +53,18 @@ public class OpponentAnimalController : MonoBehaviour {
     public IEnumerator ChangeAnimal(int index)
     {
         yield return new WaitForSeconds(Random.Range(0.5f, 2.5f));
-        DeactivateAllAnimals(index);
+        ActivateAnimal(index);
         speed = elephantSpeed;
 
         yield return new WaitForSeconds(Random.Range(0.5f, 3f));
-        DeactivateAllAnimals(1);
+        ActivateAnimal(1);
         speed = tigerSpeed;
     }
 
     /// <summary>
     /// Hides every child except 0 and then shows only the requested one.
     /// </summary>
-    void DeactivateAllAnimals(int index)
+    void ActivateAnimal(int index)
     {
         for(int i = 0; i < transform.childCount; i++)
         {
@@ -77,34 +77,34 @@ public class OpponentAnimalController : MonoBehaviour {
 
     public void ChangeToShark()
     {
-        DeactivateAllAnimals(3);
+        ActivateAnimal(3);
     }
 
    IEnumerator ChangeToTiger()
     {
         yield return new WaitForSeconds(Random.Range(0.5f, 1f));
-        DeactivateAllAnimals(1);
+        ActivateAnimal(1);
         speed = tigerSpeed;
     }
 
     public void ChangeToBird()
     {
-        DeactivateAllAnimals(4);
+        ActivateAnimal(4);
         speed = 2f;
     }
     public void ChangeToSnake()
     {
-        DeactivateAllAnimals(5);
+        ActivateAnimal(5);
         speed = 2f;
     }
     public void ChangeToMan()
     {
-        DeactivateAllAnimals(6);
+        ActivateAnimal(6);
         speed = 2f;
     }
     public void ChangeToSpider()
     {
-        DeactivateAllAnimals(7);
+        ActivateAnimal(7);
         speed = 2f;
     }
 
