@@ -6,12 +6,12 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>One test a job of ../shared/JOBS.md, played through the example's scenes and taps.</summary>
-public class JobTests
+/// <summary>One test a feature of the game, played through the example's scenes and taps.</summary>
+public class GameTests
 {
     readonly StringWriter output = new StringWriter();
 
-    public JobTests()
+    public GameTests()
     {
         Console.SetOut(output);
         Engine.Reset();
